@@ -42,14 +42,10 @@ namespace Melvaria
         /// </summary>
         public DataSet BiddingListAll(string melvaria, int page, int pageSize, out int count)
         {
-            string cCompany = melvaria.Substring(melvaria.IndexOf('@') + 1);
             var cKinds = new List<string>();
-            foreach (DataRow row in Data.Tables["BiddingFocus"].Rows)
+            foreach (DataRow row in BiddingFocusList(melvaria).Tables[0].Rows)
             {
-                if ((string)row["Melvaria"] == melvaria || (string)row["Melvaria"] == cCompany)
-                {
-                    cKinds.Add((string)row["FocusKind"]);
-                }
+                cKinds.Add((string)row["FocusKind"]);
             }
             return ListPage(row => (string)row["State"] == "4" && (cKinds.Count == 0 || cKinds.Contains((string)row["BidKind"])), page, pageSize, out count);
         }
