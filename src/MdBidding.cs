@@ -87,7 +87,10 @@ namespace Melvaria
                     }
                 }
             }
-            catch { }
+            catch (Exception exp)
+            {
+                MessageBox.Show(exp.Message, "招标信息", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+            }
         }
 
         private void pgBidSelf_Click(object sender, RoutedEventArgs e)
@@ -96,7 +99,10 @@ namespace Melvaria
             {
                 ListSelfBidding(this.pgBidSelf.NewPage);
             }
-            catch { }
+            catch (Exception exp)
+            {
+                MessageBox.Show(exp.Message, "我的招标", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+            }
         }
 
         private void pgBidCheck_Click(object sender, RoutedEventArgs e)
@@ -168,7 +174,10 @@ namespace Melvaria
                     DataIsLoaded[0] = true;
                 }
             }
-            catch { }
+            catch (Exception exp)
+            {
+                MessageBox.Show(exp.Message, "最新招标", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+            }
         }
 
         private void pgBidNews_Click(object sender, RoutedEventArgs e)
@@ -177,7 +186,10 @@ namespace Melvaria
             {
                 ListNewsBidding(this.pgBidNews.NewPage);
             }
-            catch { }
+            catch (Exception exp)
+            {
+                MessageBox.Show(exp.Message, "最新招标", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+            }
         }
 
         /// <summary>
@@ -412,7 +424,10 @@ namespace Melvaria
                 BidView cView = new BidView(cGrid.Uid);
                 cView.ShowDialog();
             }
-            catch { }
+            catch (Exception exp)
+            {
+                MessageBox.Show(exp.Message, "查看招标", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+            }
         }
 
         private void linkView_Click(object sender, RoutedEventArgs e)
@@ -423,7 +438,10 @@ namespace Melvaria
                 BidView cView = new BidView(cid.Uid);
                 cView.ShowDialog();
             }
-            catch { }
+            catch (Exception exp)
+            {
+                MessageBox.Show(exp.Message, "查看招标", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+            }
         }
 
         private void linkEdit_Click(object sender, RoutedEventArgs e)
@@ -434,7 +452,10 @@ namespace Melvaria
                 BidEdit cView = new BidEdit(cid.Uid);
                 cView.ShowDialog();
             }
-            catch { }
+            catch (Exception exp)
+            {
+                MessageBox.Show(exp.Message, "编辑招标", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+            }
         }
 
         private void linkAccess_Click(object sender, RoutedEventArgs e)
