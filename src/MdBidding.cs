@@ -475,14 +475,14 @@ namespace Melvaria
                         // TextBlock is added first and the state label second. Reordering the
                         // children in CreateGridItem breaks this lookup. The label text mirrors
                         // GetState for the new code.
-                        var soludtFrame = (cid.Parent as Grid).Children[1] as Label;
-                        soludtFrame.Content = "已发布";
+                        var cStateControl = (cid.Parent as Grid).Children[1] as Label;
+                        cStateControl.Content = "已发布";
                     }
                     else
                     {
                         WebSrv.srv.BiddingUpdateState(cid.Uid, "3");
-                        var soludtFrame = (cid.Parent as Grid).Children[1] as Label;
-                        soludtFrame.Content = "企业通过";
+                        var cStateControl = (cid.Parent as Grid).Children[1] as Label;
+                        cStateControl.Content = "企业通过";
                     }
                 }
                 catch (Exception exp)
@@ -510,8 +510,8 @@ namespace Melvaria
                     {
                         WebSrv.srv.BiddingUpdateState(cid.Uid, "1");
                     }
-                    var soludtFrame = (cid.Parent as Grid).Children[1] as Label;
-                    soludtFrame.Content = "未通过";
+                    var cStateControl = (cid.Parent as Grid).Children[1] as Label;
+                    cStateControl.Content = "未通过";
                 }
                 catch (Exception exp)
                 {
