@@ -243,18 +243,18 @@ namespace Melvaria
             // label only in the other lists.
             if (onlyview)
             {
-                var xtTxt = row["BidKind"].ToString();
-                if (!string.IsNullOrEmpty(xtTxt))
+                var cKind = row["BidKind"].ToString();
+                if (!string.IsNullOrEmpty(cKind))
                 {
-                    var xtControl = new Label
+                    var cKindControl = new Label
                     {
-                        Content = "[" + xtTxt + "]",
+                        Content = "[" + cKind + "]",
                         Foreground = System.Windows.Media.Brushes.Green,
                         Padding = new Thickness(2),
                         FontSize = 10,
                         Margin = new Thickness(1, 1, 0, 0),
                     };
-                    cBrow.Children.Add(xtControl);
+                    cBrow.Children.Add(cKindControl);
                 }
             }
 
