@@ -402,9 +402,9 @@ namespace Melvaria
                     // Assumes the link tree built in CreateGridItem. After the service call
                     // succeeds, the row Grid is removed straight from its TreeView, without
                     // reloading.
-                    var cid = ((sender as Hyperlink).Parent as TextBlock).Parent as StackPanel;
-                    WebSrv.srv.BiddingDel(cid.Uid);
-                    var cGrid = cid.Parent as Grid;
+                    var cLinkPanel = ((sender as Hyperlink).Parent as TextBlock).Parent as StackPanel;
+                    WebSrv.srv.BiddingDel(cLinkPanel.Uid);
+                    var cGrid = cLinkPanel.Parent as Grid;
                     (cGrid.Parent as TreeView).Items.Remove(cGrid);
                 }
                 catch (Exception exp)
@@ -434,8 +434,8 @@ namespace Melvaria
         {
             try
             {
-                var cid = ((sender as Hyperlink).Parent as TextBlock).Parent as StackPanel;
-                BidView cView = new BidView(cid.Uid);
+                var cLinkPanel = ((sender as Hyperlink).Parent as TextBlock).Parent as StackPanel;
+                BidView cView = new BidView(cLinkPanel.Uid);
                 cView.ShowDialog();
             }
             catch (Exception exp)
@@ -448,8 +448,8 @@ namespace Melvaria
         {
             try
             {
-                var cid = ((sender as Hyperlink).Parent as TextBlock).Parent as StackPanel;
-                BidEdit cView = new BidEdit(cid.Uid);
+                var cLinkPanel = ((sender as Hyperlink).Parent as TextBlock).Parent as StackPanel;
+                BidEdit cView = new BidEdit(cLinkPanel.Uid);
                 cView.ShowDialog();
             }
             catch (Exception exp)
@@ -465,23 +465,23 @@ namespace Melvaria
             {
                 try
                 {
-                    var cid = ((sender as Hyperlink).Parent as TextBlock).Parent as StackPanel;
+                    var cLinkPanel = ((sender as Hyperlink).Parent as TextBlock).Parent as StackPanel;
                     // "admin@10000" moves a tender to "4" (published). A company administrator
                     // moves it to "3" (company approved).
                     if (AppUser.Melvaria == "admin@10000")
                     {
-                        WebSrv.srv.BiddingUpdateState(cid.Uid, "4");
+                        WebSrv.srv.BiddingUpdateState(cLinkPanel.Uid, "4");
                         // Children[1] is the state label because, in non-view lists, the name
                         // TextBlock is added first and the state label second. Reordering the
                         // children in CreateGridItem breaks this lookup. The label text mirrors
                         // GetState for the new code.
-                        var cStateControl = (cid.Parent as Grid).Children[1] as Label;
+                        var cStateControl = (cLinkPanel.Parent as Grid).Children[1] as Label;
                         cStateControl.Content = "已发布";
                     }
                     else
                     {
-                        WebSrv.srv.BiddingUpdateState(cid.Uid, "3");
-                        var cStateControl = (cid.Parent as Grid).Children[1] as Label;
+                        WebSrv.srv.BiddingUpdateState(cLinkPanel.Uid, "3");
+                        var cStateControl = (cLinkPanel.Parent as Grid).Children[1] as Label;
                         cStateControl.Content = "企业通过";
                     }
                 }
@@ -499,18 +499,18 @@ namespace Melvaria
             {
                 try
                 {
-                    var cid = ((sender as Hyperlink).Parent as TextBlock).Parent as StackPanel;
+                    var cLinkPanel = ((sender as Hyperlink).Parent as TextBlock).Parent as StackPanel;
                     // Rejection by "admin@10000" sets "2", and by a company administrator sets
                     // "1". Both display as "未通过" through GetState's default branch.
                     if (AppUser.Melvaria == "admin@10000")
                     {
-                        WebSrv.srv.BiddingUpdateState(cid.Uid, "2");
+                        WebSrv.srv.BiddingUpdateState(cLinkPanel.Uid, "2");
                     }
                     else
                     {
-                        WebSrv.srv.BiddingUpdateState(cid.Uid, "1");
+                        WebSrv.srv.BiddingUpdateState(cLinkPanel.Uid, "1");
                     }
-                    var cStateControl = (cid.Parent as Grid).Children[1] as Label;
+                    var cStateControl = (cLinkPanel.Parent as Grid).Children[1] as Label;
                     cStateControl.Content = "未通过";
                 }
                 catch (Exception exp)
