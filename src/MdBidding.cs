@@ -592,7 +592,7 @@ namespace Melvaria
                 // The style is looked up by resource key at runtime. If the key is absent, the
                 // default button style applies.
                 cButton.SetResourceReference(Button.StyleProperty, "NoBorderButtonStyle");
-                cButton.Click += button_Click;
+                cButton.Click += btnDelKind_Click;
 
                 cGrid.Children.Add(cButton);
                 Grid.SetColumn(cButton, 1);
@@ -604,7 +604,7 @@ namespace Melvaria
             cBorder.BorderThickness = new Thickness(1);
             cBorder.BorderBrush = Brushes.Gray;
             cBorder.Margin = new Thickness(8);
-            // The focus ID is kept in Uid for button_Click, which reaches it via Button, then
+            // The focus ID is kept in Uid for btnDelKind_Click, which reaches it via Button, then
             // Grid, then Border.
             cBorder.Uid = id;
             cBorder.Child = cGrid;
@@ -612,7 +612,7 @@ namespace Melvaria
             this.plKinds.Children.Add(cBorder);
         }
 
-        private void button_Click(object sender, RoutedEventArgs e)
+        private void btnDelKind_Click(object sender, RoutedEventArgs e)
         {
             // 删除指定的关注类别
             try
